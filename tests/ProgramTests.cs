@@ -137,7 +137,56 @@ namespace FENVILIN.Spricer.Tests
             Assert.True(Advances(animator));
         }
 
-        static void Raise(Control control, string method, DragEventArgs e)
+        [Fact]
+        public void ExportSelectedFrames_FinishesWhenTheMouseIsReleasedMidway()
+        {
+            TracedSheet();
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            // The folder dialog is answered from a timer, as its modal loop runs.
+            var timer = new Timer { Interval = 1 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    // Mono's folder dialog is a form that holds its FolderBrowserDialog in "owner".
+                    var dialog = form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form) as FolderBrowserDialog;
+                    if (dialog == null) continue;
+                    dialog.SelectedPath = folder;
+                    form.DialogResult = DialogResult.OK;
+                }
+            };
+            // The export repaints the sheet after each frame; a left release there clears the selection.
+            bool released = false;
+            display.Paint += (s, e) =>
+            {
+                if (released || !Application.OpenForms.OfType<LoadingForm>().Any(f => f.Visible)) return;
+                released = true;
+                Raise(display, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            };
+            try
+            {
+                foreach (string export in new[] { "exportTranspFrames_Click", "exportOriginalFrames_Click" })
+                {
+                    Directory.CreateDirectory(folder);
+                    released = false;
+                    SheetDisplay.SelectedFrames.AddRange(display.TracedLines);
+                    timer.Start();
+                    typeof(SheetDisplay).GetMethod(export, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(display, new object[] { null, EventArgs.Empty });
+                    timer.Stop();
+
+                    Assert.Empty(SheetDisplay.SelectedFrames);
+                    Assert.Equal(Sprites.Length, Directory.GetFiles(folder).Length);
+                    Directory.Delete(folder, true);
+                }
+            }
+            finally
+            {
+                timer.Dispose();
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            }
+        }
+
+        static void Raise(Control control, string method, EventArgs e)
         {
             typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
         }

@@ -489,11 +489,11 @@ namespace FENVILIN.Spricer.GUI.Controls
                 List<Bitmap> images = new List<Bitmap>();
                 int count = 0;
 
-                foreach (var slice in SelectedFrames)
+                foreach (var slice in SelectedFrames.ToArray())
                 {
                     // The loop runs on the UI thread. InvokeInvalidate pumps messages with
                     // DoEvents after each frame, so mouse handlers can run and change
-                    // SelectedFrames during the loop.
+                    // SelectedFrames during the loop; it walks a copy taken when it began.
                     Image output = Spritesheet.Crop(thisSpriteSheet, slice, bgColor, true);
                     output.Save(Path.Combine(fbd.SelectedPath, count + ".png"), System.Drawing.Imaging.ImageFormat.Png);
                     UpdateProgressBar(l, count, SelectedFrames.Count);
@@ -549,7 +549,7 @@ namespace FENVILIN.Spricer.GUI.Controls
                 List<Bitmap> images = new List<Bitmap>();
                 int count = 0;
 
-                foreach (var slice in SelectedFrames)
+                foreach (var slice in SelectedFrames.ToArray())
                 {
                     // With transparency false, Crop keeps the sampled background colour in the
                     // saved frames.
