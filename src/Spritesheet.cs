@@ -476,10 +476,12 @@ namespace FENVILIN.Spricer
             int end = -1;
             List<Point> result = new List<Point>();
             bool flag = false;
-            for (int y = 0; y < imageToSlice.Height; y++)
+            // The pass runs one row past the bottom edge. That row reads no pixels, as an empty row
+            // would, so a band that reaches the edge is closed there with end = Height.
+            for (int y = 0; y <= imageToSlice.Height; y++)
             {
                 List<Color> list = new List<Color>();
-                for (int x = 0; x < imageToSlice.Width; x++)
+                for (int x = 0; y < imageToSlice.Height && x < imageToSlice.Width; x++)
                 {
                     list.Add(imageToSlice.GetPixel(x, y));
                 }

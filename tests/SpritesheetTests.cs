@@ -155,6 +155,9 @@ namespace FENVILIN.Spricer.Tests
             var rows = Draw(6, 8, Bg, Ink, new Rectangle(0, 1, 6, 1), new Rectangle(1, 4, 3, 2));
             Assert.Equal(new[] { new Point(4, 6) }, Spritesheet.Slice(rows, Bg, true, NoProgress));
             Assert.Equal(new[] { new Point(1, 2), new Point(4, 6) }, Spritesheet.Slice(rows, Bg, false, NoProgress));
+            // A band that reaches the bottom edge is closed there.
+            var bottom = Draw(6, 6, Bg, Ink, new Rectangle(1, 4, 3, 2));
+            Assert.Equal(new[] { new Point(4, 6) }, Spritesheet.Slice(bottom, Bg, true, NoProgress));
 
             var whole = new List<Rectangle> { new Rectangle(0, 0, 6, 8) };
             Assert.Equal(new[] { new Rectangle(0, 4, 6, 3) }, Spritesheet.HorizontalRectSlice(rows, whole, Bg, true, NoProgress));
