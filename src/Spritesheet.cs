@@ -22,13 +22,20 @@ namespace FENVILIN.Spricer
         /// </summary>
         public static Image Crop(Image img, Rectangle cropArea, Color bgColor, bool transparency)
         {
-            Bitmap sourceBitmap = new Bitmap(img.Clone() as Image);
-            Bitmap processedBitmap = sourceBitmap.Clone(cropArea, sourceBitmap.PixelFormat);
-            if (transparency == true)
+            using (Image clone = img.Clone() as Image)
+            using (Bitmap sourceBitmap = new Bitmap(clone))
             {
-                processedBitmap = RemoveBackground(sourceBitmap.Clone(cropArea, sourceBitmap.PixelFormat), bgColor);
+                Bitmap processedBitmap = sourceBitmap.Clone(cropArea, sourceBitmap.PixelFormat);
+                if (transparency == true)
+                {
+                    processedBitmap.Dispose();
+                    using (Bitmap area = sourceBitmap.Clone(cropArea, sourceBitmap.PixelFormat))
+                    {
+                        processedBitmap = RemoveBackground(area, bgColor);
+                    }
+                }
+                return processedBitmap;
             }
-            return processedBitmap;
         }
 
         /// <summary>
@@ -102,6 +109,7 @@ namespace FENVILIN.Spricer
                 y += hug;
             }
             gfx.Flush();
+            gfx.Dispose();
 
             return bmp;
         }
@@ -247,6 +255,7 @@ namespace FENVILIN.Spricer
             // last kept pixel. A sprite whose pixels run from x 3 to x 7 becomes 6 wide.
             int newH = maxY - minY + 2;
             int newW = maxX - minX + 2;
+            sprite.Dispose();
             sprite = new Bitmap(newW, newH);
             foreach (var v in Pixels)
             {
