@@ -78,13 +78,13 @@ namespace FENVILIN.Spricer.GUI.Controls
                     // The hovered frame is skipped here and filled once below, so a hovered,
                     // selected frame is not covered twice with the half-clear red.
                     if (OverRect != Rectangle.Empty && r == OverRect) continue;
-                    SolidBrush sb = new SolidBrush(Color.FromArgb(128, 255, 0, 0));
-                    e.Graphics.FillRectangle(sb, r);
+                    using (SolidBrush sb = new SolidBrush(Color.FromArgb(128, 255, 0, 0)))
+                        e.Graphics.FillRectangle(sb, r);
                 }
                 if (OverRect != Rectangle.Empty)
                 {
-                    SolidBrush sb = new SolidBrush(Color.FromArgb(128, 255, 0, 0));
-                    e.Graphics.FillRectangle(sb, OverRect);
+                    using (SolidBrush sb = new SolidBrush(Color.FromArgb(128, 255, 0, 0)))
+                        e.Graphics.FillRectangle(sb, OverRect);
                 }
             }
             base.OnPaint(e);
@@ -113,8 +113,8 @@ namespace FENVILIN.Spricer.GUI.Controls
                         selectionRect.Y = pt.Y;
                         selectionRect.Height = startPoint.Y - pt.Y;
                     }
-                    SolidBrush sb = new SolidBrush(Color.FromArgb(128, 255, 0, 0));
-                    e.Graphics.FillRectangle(sb, selectionRect);
+                    using (SolidBrush sb = new SolidBrush(Color.FromArgb(128, 255, 0, 0)))
+                        e.Graphics.FillRectangle(sb, selectionRect);
                     e.Graphics.DrawRectangle(Pens.Red, selectionRect.X, selectionRect.Y,
                         selectionRect.Width, selectionRect.Height);
                 }
@@ -379,13 +379,10 @@ namespace FENVILIN.Spricer.GUI.Controls
             }
             if (generateSpritesheet)
             {
-                // A failure while building or saving the combined sheet is swallowed; the single
-                // frames that were already written stay on disk.
-                try
-                {
-                    Image newSheet = Spritesheet.GenerateSpritesheet(images);
-                    newSheet.Save(Path.Combine(output_directory, "spritesheet.png"), System.Drawing.Imaging.ImageFormat.Png);
-                }catch { }
+                // A failure while building or saving the combined sheet reaches the caller; the
+                // single frames that were already written stay on disk.
+                Image newSheet = Spritesheet.GenerateSpritesheet(images);
+                newSheet.Save(Path.Combine(output_directory, "spritesheet.png"), System.Drawing.Imaging.ImageFormat.Png);
             }
         }
         #endregion
@@ -479,31 +476,41 @@ namespace FENVILIN.Spricer.GUI.Controls
             //Save
             Form1.animator.Pause();
             FolderBrowserDialog fbd = new FolderBrowserDialog();
-
-            if (fbd.ShowDialog() == DialogResult.OK)
+            LoadingForm l = null;
+            // The dialog and the progress form are disposed, and the animator plays again, also
+            // when a frame fails to save.
+            try
             {
-                Color bgColor = thisSpriteSheet.GetPixel(thisSpriteSheet.Width - 1, thisSpriteSheet.Height / 2);
-                
-                LoadingForm l = new LoadingForm("Exporting Transparent Frames...", "Exporting...");
-                l.Show();
-                List<Bitmap> images = new List<Bitmap>();
-                int count = 0;
-
-                foreach (var slice in SelectedFrames.ToArray())
+                if (fbd.ShowDialog() == DialogResult.OK)
                 {
-                    // The loop runs on the UI thread. InvokeInvalidate pumps messages with
-                    // DoEvents after each frame, so mouse handlers can run and change
-                    // SelectedFrames during the loop; it walks a copy taken when it began.
-                    Image output = Spritesheet.Crop(thisSpriteSheet, slice, bgColor, true);
-                    output.Save(Path.Combine(fbd.SelectedPath, count + ".png"), System.Drawing.Imaging.ImageFormat.Png);
-                    UpdateProgressBar(l, count, SelectedFrames.Count);
-                    InvokeInvalidate();
-                    output.Dispose();
-                    count++;
+                    Color bgColor = thisSpriteSheet.GetPixel(thisSpriteSheet.Width - 1, thisSpriteSheet.Height / 2);
+                
+                    l = new LoadingForm("Exporting Transparent Frames...", "Exporting...");
+                    l.Show();
+                    List<Bitmap> images = new List<Bitmap>();
+                    int count = 0;
+
+                    foreach (var slice in SelectedFrames.ToArray())
+                    {
+                        // The loop runs on the UI thread. InvokeInvalidate pumps messages with
+                        // DoEvents after each frame, so mouse handlers can run and change
+                        // SelectedFrames during the loop; it walks a copy taken when it began.
+                        Image output = Spritesheet.Crop(thisSpriteSheet, slice, bgColor, true);
+                        output.Save(Path.Combine(fbd.SelectedPath, count + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+                        UpdateProgressBar(l, count, SelectedFrames.Count);
+                        InvokeInvalidate();
+                        output.Dispose();
+                        count++;
+                    }
+                    l.Hide();
                 }
-                l.Hide();
             }
-            Form1.animator.Play();
+            finally
+            {
+                l?.Dispose();
+                fbd.Dispose();
+                Form1.animator.Play();
+            }
         }
         private void UpdateProgressBar(LoadingForm l, int cur, int max)
         {
@@ -539,30 +546,38 @@ namespace FENVILIN.Spricer.GUI.Controls
             //Save
             Form1.animator.Pause();
             FolderBrowserDialog fbd = new FolderBrowserDialog();
-
-            if (fbd.ShowDialog() == DialogResult.OK)
+            LoadingForm l = null;
+            try
             {
-                Color bgColor = thisSpriteSheet.GetPixel(thisSpriteSheet.Width - 1, thisSpriteSheet.Height / 2);
-
-                LoadingForm l = new LoadingForm("Exporting Frames...", "Exporting...");
-                l.Show();
-                List<Bitmap> images = new List<Bitmap>();
-                int count = 0;
-
-                foreach (var slice in SelectedFrames.ToArray())
+                if (fbd.ShowDialog() == DialogResult.OK)
                 {
-                    // With transparency false, Crop keeps the sampled background colour in the
-                    // saved frames.
-                    Image output = Spritesheet.Crop(thisSpriteSheet, slice, bgColor, false);
-                    output.Save(Path.Combine(fbd.SelectedPath, count + ".png"), System.Drawing.Imaging.ImageFormat.Png);
-                    UpdateProgressBar(l, count, SelectedFrames.Count);
-                    InvokeInvalidate();
-                    output.Dispose();
-                    count++;
+                    Color bgColor = thisSpriteSheet.GetPixel(thisSpriteSheet.Width - 1, thisSpriteSheet.Height / 2);
+
+                    l = new LoadingForm("Exporting Frames...", "Exporting...");
+                    l.Show();
+                    List<Bitmap> images = new List<Bitmap>();
+                    int count = 0;
+
+                    foreach (var slice in SelectedFrames.ToArray())
+                    {
+                        // With transparency false, Crop keeps the sampled background colour in the
+                        // saved frames.
+                        Image output = Spritesheet.Crop(thisSpriteSheet, slice, bgColor, false);
+                        output.Save(Path.Combine(fbd.SelectedPath, count + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+                        UpdateProgressBar(l, count, SelectedFrames.Count);
+                        InvokeInvalidate();
+                        output.Dispose();
+                        count++;
+                    }
+                    l.Hide();
                 }
-                l.Hide();
             }
-            Form1.animator.Play();
+            finally
+            {
+                l?.Dispose();
+                fbd.Dispose();
+                Form1.animator.Play();
+            }
         }
         #endregion
         #region Trace Methods
