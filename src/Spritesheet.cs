@@ -46,22 +46,22 @@ namespace FENVILIN.Spricer
         {
 
             var twidth = 0;
-            var aux = 0;
+            var measured = 0;
             // First pass finds the widest row. The frames are taken in groups of 15 and the padded
             // widths in each group are summed; the bitmap is then made twidth + 10 wide.
-            while (aux < inputFrames.Count)
+            while (measured < inputFrames.Count)
             {
                 var swidth = 0;
-                List<Bitmap> framesx = new List<Bitmap>();
+                List<Bitmap> rowFrames = new List<Bitmap>();
                 for (int i = 0; i < 15; i++)
                 {
-                    if (aux < inputFrames.Count)
+                    if (measured < inputFrames.Count)
                     {
-                        framesx.Add(inputFrames[aux]);
-                        aux++;
+                        rowFrames.Add(inputFrames[measured]);
+                        measured++;
                     }
                 }
-                foreach (Bitmap img in framesx)
+                foreach (Bitmap img in rowFrames)
                 {
                     swidth += getOffsetted(img.Width);
                 }
@@ -72,9 +72,8 @@ namespace FENVILIN.Spricer
             }
 
             // Rows are calculated from groups of 15 frames per row.
-            var hug = inputFrames.OrderByDescending(f => f.Height).First().Height + 2;
+            var rowHeight = inputFrames.OrderByDescending(f => f.Height).First().Height + 2;
             var rows = 1;
-            var framesLeft = inputFrames.Count;
             // Fewer than 15 frames gives 1 row. Otherwise the row count is round(count / 15.0) +
             // 1. For example, 20 frames gives 1 + 1 = 2 rows, and 30 frames gives 2 + 1 = 3 rows.
             if ((inputFrames.Count / 15) > 0)
@@ -82,9 +81,9 @@ namespace FENVILIN.Spricer
                 rows = (int)Math.Round((inputFrames.Count / 15.0), MidpointRounding.ToEven) + 1;
             }
             // Adds 10 pixels below the last row.
-            var theight = (hug * rows) + 10;
+            var theight = (rowHeight * rows) + 10;
 
-            var twidth2 = 10;
+            var left = 10;
             int x = 0;
             int y = 0;
 
@@ -93,7 +92,7 @@ namespace FENVILIN.Spricer
             Graphics gfx = Graphics.FromImage(bmp);
             for (var r = 0; r < rows; r++)
             {
-                twidth2 = 10;
+                left = 10;
                 for (int i = 0; i < 15; i++)
                 {
                     if (x >= inputFrames.Count)
@@ -102,11 +101,11 @@ namespace FENVILIN.Spricer
                     }
                     // Frames are bottom-aligned within their row. A frame 8 pixels tall in a 34
                     // pixel row is drawn 26 pixels below the row top.
-                    gfx.DrawImage(inputFrames[x], new Point(twidth2, y + (hug - inputFrames[x].Height)));
-                    twidth2 += getOffsetted(inputFrames[x].Width);
+                    gfx.DrawImage(inputFrames[x], new Point(left, y + (rowHeight - inputFrames[x].Height)));
+                    left += getOffsetted(inputFrames[x].Width);
                     x++;
                 }
-                y += hug;
+                y += rowHeight;
             }
             gfx.Flush();
             gfx.Dispose();
@@ -144,9 +143,9 @@ namespace FENVILIN.Spricer
         /// </summary>
         public static int CompareSpriteSizes(Bitmap a, Bitmap b)
         {
-            var aux = a.Height * 1024 + a.Width;
-            var uwu = b.Height * 1024 + b.Width;
-            return uwu.CompareTo(aux);
+            var aKey = a.Height * 1024 + a.Width;
+            var bKey = b.Height * 1024 + b.Width;
+            return bKey.CompareTo(aKey);
         }
 
         /// <summary>
@@ -157,34 +156,34 @@ namespace FENVILIN.Spricer
         public static int GuessOutputHeight(List<Bitmap> sprites)
         {
             // Applies the same padding rules as getOffsetted, but to heights.
-            var smallSpride = new List<int>();
+            var paddedHeights = new List<int>();
 
             foreach (var bitmap in sprites)
             {
                 if (bitmap.Height < 4)
                 {
-                    smallSpride.Add(6);
+                    paddedHeights.Add(6);
                 }
                 else if (bitmap.Height > 32 && bitmap.Height < 48)
                 {
-                    smallSpride.Add(50);
+                    paddedHeights.Add(50);
                 }
                 else if (bitmap.Height > 50 && bitmap.Height < 56)
                 {
-                    smallSpride.Add(58);
+                    paddedHeights.Add(58);
                 }
                 else
                 {
-                    smallSpride.Add(bitmap.Height + 2);
+                    paddedHeights.Add(bitmap.Height + 2);
                 }
 
             }
 
-            smallSpride.Sort();
+            paddedHeights.Sort();
 
-            var maxHeight = smallSpride[smallSpride.Count - 1];
+            var maxHeight = paddedHeights[paddedHeights.Count - 1];
             // Count / 2 picks the upper median when the count is even.
-            var medianHeight = smallSpride[smallSpride.Count / 2];
+            var medianHeight = paddedHeights[paddedHeights.Count / 2];
             var estimatedPerRow = medianHeight * (int)Math.Round(Math.Sqrt(sprites.Count));
             return Math.Max(estimatedPerRow, maxHeight);
         }
@@ -292,12 +291,11 @@ namespace FENVILIN.Spricer
                     var imageH = imageSlice.Height;
 
                     var flag = false;
-                    var yStart = -1;
-                    var yEnd = -1;
+                    var xStart = -1;
+                    var xEnd = -1;
 
                     // Scans columns across each slice. A run of columns holding any pixel 65 or
-                    // more away from colorToProcess becomes one rectangle. yStart and yEnd hold x
-                    // positions.
+                    // more away from colorToProcess becomes one rectangle.
                     for (int x = imageX; x < imageX + imageW; x++)
                     {
                         var rowPixels = new List<Color>();
@@ -309,27 +307,27 @@ namespace FENVILIN.Spricer
                         if (colorPixels.Count > 0 && !flag)
                         {
                             flag = true;
-                            yStart = x;
+                            xStart = x;
                             // The column that opens a run is never tested as its end, so a run
                             // always spans at least two columns.
                             continue;
                         }
                         else if ((colorPixels.Count == 0 && flag != false || x >= imageX + imageW - 1 && flag != false))
                         {
-                            yEnd = x;
+                            xEnd = x;
                             flag = false;
-                            var rect = new Rectangle(new Point(yStart, imageY), new Size(yEnd - yStart, imageH));
+                            var rect = new Rectangle(new Point(xStart, imageY), new Size(xEnd - xStart, imageH));
 
                             // With clean set, runs 1 pixel wide or high are dropped as grid noise.
                             // Kept rectangles get +1 width so the closing column is included.
                             if (clean && rect.Width > 1 && rect.Height > 1)
                             {
-                                rect = new Rectangle(new Point(yStart, imageY), new Size(yEnd - yStart + 1, imageH));
+                                rect = new Rectangle(new Point(xStart, imageY), new Size(xEnd - xStart + 1, imageH));
                                 result.Add(rect);
                             }
                             else if (!clean)
                             {
-                                rect = new Rectangle(new Point(yStart, imageY), new Size(yEnd - yStart + 1, imageH));
+                                rect = new Rectangle(new Point(xStart, imageY), new Size(xEnd - xStart + 1, imageH));
                                 result.Add(rect);
                             }
                             // Progress is reported after each closed run, including runs that
@@ -366,11 +364,11 @@ namespace FENVILIN.Spricer
                     var imageH = imageSlice.Height;
 
                     var flag = false;
-                    var xStart = -1;
-                    var xEnd = -1;
+                    var yStart = -1;
+                    var yEnd = -1;
 
                     // The same scan turned sideways: runs of rows become rectangles across the
-                    // slice's full width. xStart and xEnd hold y positions.
+                    // slice's full width.
                     for (int y = imageY; y < imageY + imageH; y++)
                     {
                         var rowPixels = new List<Color>();
@@ -382,23 +380,23 @@ namespace FENVILIN.Spricer
                         if (colorPixels.Count > 0 && !flag)
                         {
                             flag = true;
-                            xStart = y;
+                            yStart = y;
                             continue;
                         }
                         else if ((colorPixels.Count == 0 && flag != false || y >= imageY + imageH - 1 && flag != false))
                         {
-                            xEnd = y;
+                            yEnd = y;
                             flag = false;
-                            var rect = new Rectangle(new Point(imageX, xStart), new Size(imageW, xEnd - xStart));
+                            var rect = new Rectangle(new Point(imageX, yStart), new Size(imageW, yEnd - yStart));
 
                             if (clean && rect.Width > 1 && rect.Height > 1)
                             {
-                                rect = new Rectangle(new Point(imageX, xStart), new Size(imageW, xEnd - xStart + 1));
+                                rect = new Rectangle(new Point(imageX, yStart), new Size(imageW, yEnd - yStart + 1));
                                 result.Add(rect);
                             }
                             else if (!clean)
                             {
-                                rect = new Rectangle(new Point(imageX, xStart), new Size(imageW, xEnd - xStart + 1));
+                                rect = new Rectangle(new Point(imageX, yStart), new Size(imageW, yEnd - yStart + 1));
                                 result.Add(rect);
                             }
                             action("Horizontal Rectangular Slice", result.Count, TheStep);
@@ -426,17 +424,17 @@ namespace FENVILIN.Spricer
             {
                 // Each point is a row band from Slice. X is the first row and Y is the closing
                 // row, so rows X to Y - 1 are scanned.
-                foreach (var gip in horSlices)
+                foreach (var band in horSlices)
                 {
                     var flag = false;
-                    var imageX = gip.X;
-                    var imageY = gip.Y;
-                    var yStart = 0;
-                    var yEnd = 0;
+                    var bandTop = band.X;
+                    var bandBottom = band.Y;
+                    var xStart = 0;
+                    var xEnd = 0;
                     for (int x = 0; x < imageToProcess.Width; x++)
                     {
                         var rowPixels = new List<Color>();
-                        for (int y = imageX; y < imageY; y++)
+                        for (int y = bandTop; y < bandBottom; y++)
                         {
                             rowPixels.Add(imageToProcess.GetPixel(x, y));
                         }
@@ -444,16 +442,16 @@ namespace FENVILIN.Spricer
                         if (colorPixels.Count > 0 && !flag)
                         {
                             flag = true;
-                            yStart = x;
+                            xStart = x;
                             continue;
                         }
                         else if ((colorPixels.Count == 0 && flag != false || (flag && x == imageToProcess.Width - 1)))
                         {
-                            yEnd = x;
+                            xEnd = x;
                             flag = false;
                             // Unlike the rectangular slices, no +1 is added here, so the closing
                             // column and row stay outside the rectangle.
-                            var rect = new Rectangle(new Point(yStart, imageX), new Size(yEnd - yStart, imageY - imageX));
+                            var rect = new Rectangle(new Point(xStart, bandTop), new Size(xEnd - xStart, bandBottom - bandTop));
                             if (clean && rect.Width > 1 && rect.Height > 1)
                             {
                                 result.Add(rect);
@@ -489,23 +487,23 @@ namespace FENVILIN.Spricer
             // would, so a band that reaches the edge is closed there with end = Height.
             for (int y = 0; y <= imageToSlice.Height; y++)
             {
-                List<Color> list = new List<Color>();
+                List<Color> rowPixels = new List<Color>();
                 for (int x = 0; y < imageToSlice.Height && x < imageToSlice.Width; x++)
                 {
-                    list.Add(imageToSlice.GetPixel(x, y));
+                    rowPixels.Add(imageToSlice.GetPixel(x, y));
                 }
 
 
-                List<Color> list2 = (from p in list
-                                     where p.IsEmpty == false && Resembles(p, trace, 65) == false
-                                     select p).ToList();
-                if (list2.Count > 0 && !flag)
+                List<Color> colorPixels = (from p in rowPixels
+                                           where p.IsEmpty == false && Resembles(p, trace, 65) == false
+                                           select p).ToList();
+                if (colorPixels.Count > 0 && !flag)
                 {
                     flag = true;
                     start = y;
                     continue;
                 }
-                else if (list2.Count == 0)
+                else if (colorPixels.Count == 0)
                 {
                     if (flag)
                     {
