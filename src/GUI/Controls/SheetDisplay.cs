@@ -64,10 +64,6 @@ namespace FENVILIN.Spricer.GUI.Controls
 
             if (thisSpriteSheet != null)
             {
-                // The background colour is the pixel at the right edge, half-way down; the same
-                // sample is taken in RemoveBackground, TraceFrames and both exports. On a 64x32
-                // sheet that is pixel (63, 16).
-                Color bgColor = thisSpriteSheet.GetPixel(thisSpriteSheet.Width - 1, thisSpriteSheet.Height / 2);
                 e.Graphics.DrawImage(thisSpriteSheet, new Point(0, 0));
                 if (TracedLines.Count > 0)
                 {
@@ -89,7 +85,7 @@ namespace FENVILIN.Spricer.GUI.Controls
             }
             base.OnPaint(e);
             {
-                #region Mouse dragging ? show selection rectangle
+                #region Mouse dragging: show selection rectangle
                 if (startPoint != Point.Empty)
                 {
                     // The box is worked out from the live cursor position at paint time, so it
@@ -135,8 +131,6 @@ namespace FENVILIN.Spricer.GUI.Controls
         private void SheetDisplay_MouseMove(object sender, MouseEventArgs e)
         {
             Point pt = this.PointToClient(Control.MousePosition);
-
-            Rectangle r = getRectangle(pt.X, pt.Y);
 
             #region If dragging then continue updating selection rectangle
 
@@ -191,15 +185,15 @@ namespace FENVILIN.Spricer.GUI.Controls
             exportOriginalFrames.Enabled = SelectedFrames.Count > 0;
             exportTranspFrames.Enabled = SelectedFrames.Count > 0;
             #endregion
-            foreach (Rectangle r2 in TracedLines.ToArray())
+            foreach (Rectangle frame in TracedLines.ToArray())
             {
                 
                 // The bounds checks are strict, so a point on a frame's outer edge does not count
                 // as over it; getRectangle uses the same rule.
-                if (e.X > r2.X && e.X < r2.X + r2.Width && e.Y > r2.Y && e.Y < r2.Y + r2.Height)
+                if (e.X > frame.X && e.X < frame.X + frame.Width && e.Y > frame.Y && e.Y < frame.Y + frame.Height)
                 {
                     this.Cursor = Cursors.Hand;
-                    OverRect = r2;
+                    OverRect = frame;
                     Invalidate();
                     // Returning here skips the reset below, so the hand cursor and hover highlight
                     // stay while the pointer is inside any traced frame.
@@ -350,7 +344,7 @@ namespace FENVILIN.Spricer.GUI.Controls
         {
         }
 
-        #region another point of view
+        #region Export and hit testing
 
 
         static void SaveSlices(string output_directory, Bitmap sheet, Color bgColor, bool transparency, List<Rectangle> imageSlices, bool generateSpritesheet, Action<string, int, int> action)
@@ -395,39 +389,40 @@ namespace FENVILIN.Spricer.GUI.Controls
         public Color TraceColor { get; set; }
         public void TraceFrames(Bitmap thisSpriteSheet, int rotations, Action<string, int, int> action)
         {
-            int rotations2 = rotations;
             Color bgColor = thisSpriteSheet.GetPixel(thisSpriteSheet.Width - 1, thisSpriteSheet.Height / 2);
             TraceColor = bgColor;
-            List<Point> firstSlice = Step1(thisSpriteSheet, ref bgColor, true, action);
+            List<Point> bands = HorizontalSlice(thisSpriteSheet, ref bgColor, true, action);
             Invalidate();
             int rot = 1;
-            List<Rectangle> second = Step2(thisSpriteSheet, ref bgColor, firstSlice, true, action);
+            List<Rectangle> second = VerticalPointSlice(thisSpriteSheet, ref bgColor, bands, true, action);
             Invalidate();
             List<Rectangle> Max = new List<Rectangle>();
-            // Each pass counts as one rotation: Step3 always runs, and Step4 runs only while the
-            // count is still below rotations + 1. With rotations = 3 the passes are Step3, Step4,
-            // Step3. If a pass finds fewer rectangles than the best count so far, the loop stops
-            // and keeps that best list.
-            while (rot < (rotations2+1))
+            // Each pass counts as one rotation: HorizontalRectSlice always runs, and
+            // VerticalRectSlice runs only while the count is still below rotations + 1. With
+            // rotations = 3 the passes are horizontal, vertical, horizontal. If a pass finds fewer
+            // rectangles than the best count so far, the loop stops and keeps that best list.
+            while (rot < (rotations+1))
             {
-                List<Rectangle> Max3 = new List<Rectangle>();
-                second = Step3(thisSpriteSheet, ref bgColor, second, true, action);
+                List<Rectangle> verticalFrames = new List<Rectangle>();
+                second = HorizontalRectSlice(thisSpriteSheet, ref bgColor, second, true, action);
                 Invalidate();
                 rot++;
-                // Max keeps a reference to the list with the most rectangles from any Step3 pass;
-                // it is what falls back into second when a later pass finds fewer.
+                // Max keeps a reference to the list with the most rectangles from any
+                // HorizontalRectSlice pass; it is what falls back into second when a later pass
+                // finds fewer.
                 if (second.Count > Max.Count) Max = second;
-                if(rot < rotations2 + 1)
+                if(rot < rotations + 1)
                 {
-                    Max3 = second = Step4(thisSpriteSheet, ref bgColor, second, true, action);
+                    verticalFrames = second = VerticalRectSlice(thisSpriteSheet, ref bgColor, second, true, action);
                     Invalidate();
                     rot++;
                 }
-                // Max3 holds the list from this round's Step4, or an empty list if Step4 did not
-                // run, so this check fires only if second has fewer items than that list.
-                if (second.Count() < Max3.Count())
+                // verticalFrames holds the list from this round's VerticalRectSlice, or an empty
+                // list if it did not run, so this check fires only if second has fewer items than
+                // that list.
+                if (second.Count < verticalFrames.Count)
                 {
-                    second = Max3;
+                    second = verticalFrames;
                     break;
                 }
                 if (second.Count() < Max.Count)
@@ -444,7 +439,6 @@ namespace FENVILIN.Spricer.GUI.Controls
         public void ExportFrames(string outputFolder, bool transparency, Action<string, int, int> action)
         {
             Color bgColor = thisSpriteSheet.GetPixel(thisSpriteSheet.Width - 1, thisSpriteSheet.Height / 2);
-            List<Bitmap> images = new List<Bitmap>();
             int count = 0;
 
             foreach (var slice in TracedLines)
@@ -487,7 +481,6 @@ namespace FENVILIN.Spricer.GUI.Controls
                 
                     l = new LoadingForm("Exporting Transparent Frames...", "Exporting...");
                     l.Show();
-                    List<Bitmap> images = new List<Bitmap>();
                     int count = 0;
 
                     foreach (var slice in SelectedFrames.ToArray())
@@ -555,7 +548,6 @@ namespace FENVILIN.Spricer.GUI.Controls
 
                     l = new LoadingForm("Exporting Frames...", "Exporting...");
                     l.Show();
-                    List<Bitmap> images = new List<Bitmap>();
                     int count = 0;
 
                     foreach (var slice in SelectedFrames.ToArray())
@@ -581,26 +573,22 @@ namespace FENVILIN.Spricer.GUI.Controls
         }
         #endregion
         #region Trace Methods
-        private static List<Rectangle> Step3(Bitmap sheet, ref Color colorToProcess, List<Rectangle> imageSource, bool clean, Action<string, int, int> action)
+        private static List<Rectangle> HorizontalRectSlice(Bitmap sheet, ref Color colorToProcess, List<Rectangle> imageSource, bool clean, Action<string, int, int> action)
         {
-            List<Rectangle> imageSlices = Spritesheet.HorizontalRectSlice(sheet, imageSource, colorToProcess, clean, action);
-            return imageSlices;
+            return Spritesheet.HorizontalRectSlice(sheet, imageSource, colorToProcess, clean, action);
         }
-        private static List<Rectangle> Step2(Bitmap sheet, ref Color colorToProcess, List<Point> horSlice, bool clean, Action<string, int, int> action)
+        private static List<Rectangle> VerticalPointSlice(Bitmap sheet, ref Color colorToProcess, List<Point> horSlice, bool clean, Action<string, int, int> action)
         {
-            List<Rectangle> imageSlices = Spritesheet.VerticalPointSlice(sheet, horSlice, colorToProcess, clean, action);
-            return imageSlices;
+            return Spritesheet.VerticalPointSlice(sheet, horSlice, colorToProcess, clean, action);
         }
-        private static List<Point> Step1(Bitmap sheet, ref Color colorToProcess, bool clean, Action<string, int, int> action)
+        private static List<Point> HorizontalSlice(Bitmap sheet, ref Color colorToProcess, bool clean, Action<string, int, int> action)
         {
-            List<Point> imageSlices = Spritesheet.Slice(sheet, colorToProcess, clean, action);
-            return imageSlices;
+            return Spritesheet.Slice(sheet, colorToProcess, clean, action);
         }
 
-        private static List<Rectangle> Step4(Bitmap sheet, ref Color colorToProcess, List<Rectangle> imageSlices, bool clean, Action<string, int, int> action)
+        private static List<Rectangle> VerticalRectSlice(Bitmap sheet, ref Color colorToProcess, List<Rectangle> imageSlices, bool clean, Action<string, int, int> action)
         {
-            List<Rectangle> imageSlices2 = Spritesheet.VerticalRectSlice(sheet, imageSlices, colorToProcess, clean, action);
-            return imageSlices2;
+            return Spritesheet.VerticalRectSlice(sheet, imageSlices, colorToProcess, clean, action);
         }
         private delegate void imageDelegate(Bitmap bmp);
         #endregion
